@@ -18,7 +18,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelName">The name of the channel.</param>
         /// <param name="description">The description of the channel.</param>
         /// <param name="unit">The unit string of the channel.</param>
-        public static ChannelHandle AddChannel(ChannelGroupHandle channelGroup, TdmsDataType dataType, string channelName, string description, string unit)
+        public static ChannelHandle AddChannel(ChannelGroup channelGroup, TdmsDataType dataType, string channelName, string description, string unit)
         {
             ChannelHandle channel;
 
@@ -39,7 +39,7 @@ namespace NationalInstruments.Tdms.Internal
         /// Gets the number of channels in the given channel group.
         /// </summary>
         /// <param name="channelGroup">The handle to the channel group.</param>
-        public static uint GetChannelCount(ChannelGroupHandle channelGroup)
+        public static uint GetChannelCount(ChannelGroup channelGroup)
         {
             uint numChannels;
 
@@ -56,7 +56,7 @@ namespace NationalInstruments.Tdms.Internal
         /// Gets all the channels contained within the channel group.
         /// </summary>
         /// <param name="channelGroup">The handle to the channel group.</param>
-        public static ChannelHandle[] GetChannels(ChannelGroupHandle channelGroup)
+        public static ChannelHandle[] GetChannels(ChannelGroup channelGroup)
         {
             // The count is read in a separate call, so a channel added by another caller between
             // the two calls is not returned.
@@ -80,7 +80,7 @@ namespace NationalInstruments.Tdms.Internal
         /// </summary>
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="numChannels">The number of channels in the channel group.</param>
-        public static ChannelHandle[] GetChannels(ChannelGroupHandle channelGroup, uint numChannels)
+        public static ChannelHandle[] GetChannels(ChannelGroup channelGroup, uint numChannels)
         {
             // The native call fills this array with one raw pointer per channel; numChannels must
             // not exceed the real channel count or slots stay IntPtr.Zero and become handles to
@@ -118,7 +118,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="propertyDataType">The data type of the property.</param>
         /// <param name="value">The property value.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, Type propertyDataType, object value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, Type propertyDataType, object value)
         {
             // Each branch unboxes to exactly the named type; a boxed value of any other type, such
             // as an int passed with typeof(long), throws InvalidCastException.
@@ -227,7 +227,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, sbyte value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, sbyte value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -245,7 +245,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, byte value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, byte value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -263,7 +263,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, short value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, short value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -281,7 +281,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, ushort value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, ushort value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -299,7 +299,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, int value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, int value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -317,7 +317,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, uint value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, uint value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -335,7 +335,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, long value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, long value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -353,7 +353,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, ulong value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, ulong value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -371,7 +371,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, float value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, float value)
         {
             // The float is widened to double before marshalling, while the declared type stays
             // Float; the native side receives an 8-byte value for this type.
@@ -392,7 +392,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, double value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, double value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -409,7 +409,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, string value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, string value)
         {
             ExceptionBuilder.CheckErrorAndThrow(
                 TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8(
@@ -426,7 +426,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, bool value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, bool value)
         {
             // Booleans travel as a single byte, 1 for true and 0 for false, under the Boolean
             // property type.
@@ -447,7 +447,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, DateTime value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, DateTime value)
         {
             var tdmsTime = TdmsDataConverter.DateTimeToTdmsDateTime(value);
 
@@ -466,7 +466,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, PrecisionDateTime value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, PrecisionDateTime value)
         {
             var tdmsTime = TdmsDataConverter.PrecisionDateTimeToTdmsDateTime(value);
 
@@ -486,7 +486,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, ComplexSingle value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, ComplexSingle value)
         {
             var error = TdmsNativeMethods.TDMS_SetChannelGroupPropertyUtf8V(
                 channelGroup,
@@ -503,7 +503,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property.</param>
         /// <param name="value">The value to set the property to.</param>
-        public static void SetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, ComplexDouble value)
+        public static void SetGroupProperty(ChannelGroup channelGroup, string propertyName, ComplexDouble value)
         {
             var error = TdmsNativeMethods.SetChannelGroupProperty(
                 channelGroup,
@@ -530,7 +530,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="returnType">The data type of the return value.</param>
         /// <param name="dateTimeKind">The preffered kind to assign to the DateTime return type.</param>
         /// <param name="retValue">Will be assigned to the value of the property.</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, Type returnType, DateTimeKind dateTimeKind, out object retValue)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, Type returnType, DateTimeKind dateTimeKind, out object retValue)
         {
             // retValue starts null so the out parameter is assigned even when the type is unknown
             // and an exception follows.
@@ -644,7 +644,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out sbyte value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out sbyte value)
         {
             // The size argument is the width in bytes of the target type: 1 here, 2 for 16-bit, 4
             // for 32-bit and float, 8 for 64-bit and double.
@@ -663,7 +663,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out byte value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out byte value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -680,7 +680,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out short value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out short value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -697,7 +697,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out ushort value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out ushort value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -714,7 +714,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out int value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out int value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -731,7 +731,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out uint value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out uint value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -748,7 +748,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out long value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out long value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -765,7 +765,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out ulong value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out ulong value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -782,7 +782,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out float value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out float value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -799,7 +799,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out double value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out double value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -816,7 +816,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out string value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out string value)
         {
             // The length is queried first so the buffer can be sized exactly; a reused fixed
             // buffer could truncate long values.
@@ -844,7 +844,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out bool value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out bool value)
         {
             byte byteValue;
 
@@ -867,9 +867,9 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="dateTimeKind">The prefferred kind to assign to the DateTime return type.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, DateTimeKind dateTimeKind, out DateTime value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, DateTimeKind dateTimeKind, out DateTime value)
         {
-            TdmsDateTime tdmsDateTime;
+            TdmsTimestamp tdmsDateTime;
 
             // A zero buffer size is passed for date-time reads, unlike the other fixed-size reads
             // that pass their byte width.
@@ -891,9 +891,9 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="dateTimeKind">The prefferred kind to assign to the DateTime return type.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, DateTimeKind dateTimeKind, out PrecisionDateTime value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, DateTimeKind dateTimeKind, out PrecisionDateTime value)
         {
-            TdmsDateTime tdmsDateTime;
+            TdmsTimestamp tdmsDateTime;
 
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -912,7 +912,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out ComplexSingle value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out ComplexSingle value)
         {
             // The size comes from the marshalled layout of the struct, so it follows any change to
             // the struct's field layout.
@@ -931,7 +931,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its value.</param>
         /// <param name="value">The value returned</param>
-        public static void GetGroupProperty(ChannelGroupHandle channelGroup, string propertyName, out ComplexDouble value)
+        public static void GetGroupProperty(ChannelGroup channelGroup, string propertyName, out ComplexDouble value)
         {
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyUtf8(
                 channelGroup,
@@ -951,7 +951,7 @@ namespace NationalInstruments.Tdms.Internal
         /// </summary>
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve whether it exists.</param>
-        public static bool GroupPropertyExists(ChannelGroupHandle channelGroup, string propertyName)
+        public static bool GroupPropertyExists(ChannelGroup channelGroup, string propertyName)
         {
             // The native call reports existence as an int; any nonzero value means the property
             // exists.
@@ -972,7 +972,7 @@ namespace NationalInstruments.Tdms.Internal
         /// Gets the number of properties in the channel group.
         /// </summary>
         /// <param name="channelGroup">The handle to the channel group.</param>
-        public static uint GetGroupPropertyCount(ChannelGroupHandle channelGroup)
+        public static uint GetGroupPropertyCount(ChannelGroup channelGroup)
         {
             UInt32 numProps = 0;
             var error = TdmsNativeMethods.TDMS_GetNumChannelGroupProperties(channelGroup, ref numProps);
@@ -985,7 +985,7 @@ namespace NationalInstruments.Tdms.Internal
         /// </summary>
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyName">Name of the property to retrieve its data type.</param>
-        public static TdmsPropertyDataType GetGroupPropertyType(ChannelGroupHandle channelGroup, string propertyName)
+        public static TdmsPropertyDataType GetGroupPropertyType(ChannelGroup channelGroup, string propertyName)
         {
             TdmsPropertyDataType propType;
             var error = TdmsNativeMethods.TDMS_GetChannelGroupPropertyTypeUtf8(channelGroup, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out propType);
@@ -1000,7 +1000,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyNames">An output array of strings that will be filled by the function, but not initialized.</param>
         /// <param name="propertyTypes">An output array of TdmsPropertyDataTypes that will be initialized and filled.</param>
-        public static void GetGroupPropertyNames(ChannelGroupHandle channelGroup, out String[] propertyNames, out TdmsPropertyDataType[] propertyTypes)
+        public static void GetGroupPropertyNames(ChannelGroup channelGroup, out String[] propertyNames, out TdmsPropertyDataType[] propertyTypes)
         {
             // The arrays are sized from the current property count; the native call is told the
             // same count so it writes no more entries than were allocated.
@@ -1037,7 +1037,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="channelGroup">The handle to the channel group.</param>
         /// <param name="propertyDateTimeKind">When a DateTime type is encountered, this represents the preffered kind to create one with.</param>
         /// <param name="propertyValues">An output object array of the property values.</param>
-        public static void GetAllGroupProperties(ChannelGroupHandle channelGroup, DateTimeKind propertyDateTimeKind, out Object[] propertyValues)
+        public static void GetAllGroupProperties(ChannelGroup channelGroup, DateTimeKind propertyDateTimeKind, out Object[] propertyValues)
         {
             var numProps = GetGroupPropertyCount(channelGroup);
             var propertyTypesArray = new TdmsPropertyDataType[numProps];
@@ -1075,7 +1075,7 @@ namespace NationalInstruments.Tdms.Internal
         /// <param name="propertyNames">The array of property names that you want to return the values for.</param>
         /// <param name="propertyDateTimeKind">When a DateTime type is encountered, this represents the preffered kind to create one with.</param>
         /// <param name="propertyValues">An output object array of the property values.</param>
-        public static void GetGroupProperties(ChannelGroupHandle channelGroup, String[] propertyNames, DateTimeKind propertyDateTimeKind, out Object[] propertyValues)
+        public static void GetGroupProperties(ChannelGroup channelGroup, String[] propertyNames, DateTimeKind propertyDateTimeKind, out Object[] propertyValues)
         {
             // One slot per requested name; per the remarks, a name that is not found yields null
             // at that index.
@@ -1110,7 +1110,7 @@ namespace NationalInstruments.Tdms.Internal
             }
             finally
             {
-                NativeMemory.FreeStringArray(propertyNamesArray);
+                Utf8Memory.Free(propertyNamesArray);
             }
         }
 
@@ -1392,7 +1392,7 @@ namespace NationalInstruments.Tdms.Internal
             }
             finally
             {
-                NativeMemory.FreeStringArray(stringArray);
+                Utf8Memory.Free(stringArray);
             }
         }
         /// <summary>

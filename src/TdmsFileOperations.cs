@@ -643,14 +643,14 @@ namespace NationalInstruments.Tdms.Internal
 		// Token: 0x060006FC RID: 1788 RVA: 0x0020A3D0 File Offset: 0x002085D0
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out ComplexSingle value)
 		{
-			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.a);
+			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.ComplexSingleSize);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
 		// Token: 0x060006FD RID: 1789 RVA: 0x0020A400 File Offset: 0x00208600
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out ComplexDouble value)
 		{
-			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.b);
+			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.ComplexDoubleSize);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
@@ -745,7 +745,7 @@ namespace NationalInstruments.Tdms.Internal
 			}
 			finally
 			{
-				Utf8Memory.a(namePointers);
+				Utf8Memory.Free(namePointers);
 			}
 		}
 
