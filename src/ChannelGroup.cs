@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Microsoft.Win32.SafeHandles;
 
 namespace NationalInstruments.Tdms.Internal
 {
@@ -7,11 +8,11 @@ namespace NationalInstruments.Tdms.Internal
 	/// The handle of a channel group, released through TDMS_CloseChannelGroup. It keeps the file
 	/// handle that holds its properties, and hands that reference on to its channels.
 	/// </summary>
-	internal class ChannelGroup : SafeHandle
+	internal class ChannelGroup : SafeHandleZeroOrMinusOneIsInvalid
 	{
 		private TdmsFileHandle propertyStorage;
 
-		private ChannelGroup() : base(IntPtr.Zero, true)
+		private ChannelGroup() : base(true)
 		{
 		}
 
@@ -24,14 +25,6 @@ namespace NationalInstruments.Tdms.Internal
 		internal TdmsFileHandle GetPropertyStorageRef()
 		{
 			return this.propertyStorage;
-		}
-
-		public override bool IsInvalid
-		{
-			get
-			{
-				return handle == IntPtr.Zero;
-			}
 		}
 
 		protected override bool ReleaseHandle()

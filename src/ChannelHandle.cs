@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Microsoft.Win32.SafeHandles;
 
 namespace NationalInstruments.Tdms.Internal
 {
@@ -7,11 +8,11 @@ namespace NationalInstruments.Tdms.Internal
 	/// The handle of a channel, released through TDMS_CloseChannel. It keeps the property storage
 	/// reference of the group it came from.
 	/// </summary>
-	internal class ChannelHandle : SafeHandle
+	internal class ChannelHandle : SafeHandleZeroOrMinusOneIsInvalid
 	{
 		private readonly TdmsFileHandle propertyStorage;
 
-		private ChannelHandle() : base(IntPtr.Zero, true)
+		private ChannelHandle() : base(true)
 		{
 		}
 
@@ -19,14 +20,6 @@ namespace NationalInstruments.Tdms.Internal
 		{
 			base.SetHandle(nativeHandle);
 			this.propertyStorage = propertyStorage;
-		}
-
-		public override bool IsInvalid
-		{
-			get
-			{
-				return handle == IntPtr.Zero;
-			}
 		}
 
 		protected override bool ReleaseHandle()

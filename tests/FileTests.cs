@@ -111,6 +111,7 @@ namespace NationalInstruments.Tdms.Internal.Tests
 			CreateWithValues(version10, new TdmsFileOptions { FileFormat = TdmsFileFormat.Version10 }, 3.5).Dispose();
 
 			Assert.Equal(new[] { 1.25, -7 }, ReadValues(bigEndian));
+			Assert.Equal(0x40, File.ReadAllBytes(bigEndian)[4] & 0x40);
 			Assert.Equal(TdmsFileFormat.Version20, TdmsFileOperations.GetFileFormat(bigEndian));
 			Assert.Equal(TdmsFileFormat.Version10, TdmsFileOperations.GetFileFormat(version10));
 			TdmsFileOperations.ConvertFileFormat(version10, TdmsFileFormat.Version20);
