@@ -46,22 +46,14 @@ namespace NationalInstruments.Tdms.Internal
 		public static IntPtr[] StringArrayToUtf8EncodedIntPtrArray(string[] values)
 		{
 			IntPtr[] pointers = new IntPtr[values.Length];
-			try
+			for (int i = 0; i < values.Length; i++)
 			{
-				for (int i = 0; i < values.Length; i++)
+				byte[] bytes = StringToNullTerminatedUtf8Bytes(values[i]);
+				if (bytes != null)
 				{
-					byte[] bytes = StringToNullTerminatedUtf8Bytes(values[i]);
-					if (bytes != null)
-					{
-						pointers[i] = Marshal.AllocHGlobal(bytes.Length);
-						Marshal.Copy(bytes, 0, pointers[i], bytes.Length);
-					}
+					pointers[i] = Marshal.AllocHGlobal(bytes.Length);
+					Marshal.Copy(bytes, 0, pointers[i], bytes.Length);
 				}
-			}
-			catch
-			{
-				Utf8Memory.Free(pointers);
-				throw;
 			}
 			return pointers;
 		}
