@@ -86,17 +86,23 @@ namespace NationalInstruments.Tdms.Internal.Tests
 		public void ChannelsAreAddedWithTypeDescriptionAndUnitAndListedInCreationOrder()
 		{
 			using var folder = new TempFolder();
-			using TdmsFileHandle file = TdmsFileOperations.CreateFile(folder.File("channels.tdms"), new TdmsFileOptions(), null, null, null, null);
-			ChannelGroup group = TdmsFileOperations.AddChannelGroup(file, "group", null);
-			ChannelOperations.AddChannel(group, TdmsDataType.Double, "voltage", "input 1", "V");
-			ChannelOperations.AddChannel(group, TdmsDataType.String, "label", null, null);
+			string path = folder.File("channels.tdms");
+			using (TdmsFileHandle file = TdmsFileOperations.CreateFile(path, new TdmsFileOptions(), null, null, null, null))
+			{
+				ChannelGroup group = TdmsFileOperations.AddChannelGroup(file, "group", null);
+				ChannelOperations.AddChannel(group, TdmsDataType.Double, "voltage", "input 1", "V");
+				ChannelOperations.AddChannel(group, TdmsDataType.String, "label", null, null);
+			}
 
-			Assert.Equal(2u, ChannelOperations.GetChannelCount(group));
-			ChannelHandle[] channels = ChannelOperations.GetChannels(group);
+			using TdmsFileHandle reopened = TdmsFileOperations.OpenFile(path, TempFolder.ReadOnly());
+			ChannelGroup listed = TdmsFileOperations.GetChannelGroups(reopened)[0];
+			Assert.Equal(2u, ChannelOperations.GetChannelCount(listed));
+			ChannelHandle[] channels = ChannelOperations.GetChannels(listed);
 			Assert.Equal(new[] { TdmsDataType.Double, TdmsDataType.String }, channels.Select(TdmsChannelAccess.GetDataType));
-			TdmsChannelAccess.GetChannelPropertyValues(channels[0], new[] { "description", "unit_string" }, DateTimeKind.Utc, out object[] values);
-			Assert.Equal(new object[] { "input 1", "V" }, values);
-			Assert.Equal(0u, TdmsChannelAccess.GetNumChannelProperties(channels[1]));
+			TdmsChannelAccess.GetChannelPropertyValues(channels[0], new[] { "name", "description", "unit_string" }, DateTimeKind.Utc, out object[] values);
+			Assert.Equal(new object[] { "voltage", "input 1", "V" }, values);
+			TdmsChannelAccess.GetAllChannelPropertyValues(channels[1], DateTimeKind.Utc, out object[] label);
+			Assert.Equal(new object[] { "label" }, label);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Xunit;
 
@@ -19,6 +20,8 @@ namespace NationalInstruments.Tdms.Internal.Tests
 		{
 			using TdmsFileHandle file = TdmsFileOperations.OpenFile(path, TempFolder.ReadOnly());
 			ChannelHandle channel = ChannelOperations.GetChannels(TdmsFileOperations.GetChannelGroups(file)[0])[0];
+			TdmsChannelAccess.GetChannelPropertyString(channel, "name", out string name);
+			Assert.Equal("values", name);
 			TdmsChannelAccess.GetDoubleValues(channel, 0, (uint)TdmsChannelAccess.GetNumDataValues(channel), out double[] values);
 			return values;
 		}
@@ -87,18 +90,22 @@ namespace NationalInstruments.Tdms.Internal.Tests
 		public void GroupsAreAddedCountedAndListedInCreationOrder()
 		{
 			using var folder = new TempFolder();
-			using TdmsFileHandle file = TdmsFileOperations.CreateFile(folder.File("groups.tdms"), new TdmsFileOptions(), null, null, null, null);
-			Assert.Empty(TdmsFileOperations.GetChannelGroups(file));
-			TdmsFileOperations.AddChannelGroup(file, "first", "1st");
-			TdmsFileOperations.AddChannelGroup(file, "second", "2nd");
-			Assert.Throws<ExternalException>(() => TdmsFileOperations.AddChannelGroup(file, "first", null));
+			string path = folder.File("groups.tdms");
+			using (TdmsFileHandle file = TdmsFileOperations.CreateFile(path, new TdmsFileOptions(), null, null, null, null))
+			{
+				Assert.Empty(TdmsFileOperations.GetChannelGroups(file));
+				TdmsFileOperations.AddChannelGroup(file, "first", "1st");
+				TdmsFileOperations.AddChannelGroup(file, "second", "2nd");
+				Assert.Throws<ExternalException>(() => TdmsFileOperations.AddChannelGroup(file, "first", null));
+			}
 
-			ChannelGroup[] groups = TdmsFileOperations.GetChannelGroups(file);
-			Assert.Equal(2u, TdmsFileOperations.GetChannelGroupCount(file));
-			ChannelOperations.GetGroupProperty(groups[0], "description", out string first);
-			ChannelOperations.GetGroupProperty(groups[1], "description", out string second);
-			Assert.Equal(("1st", "2nd"), (first, second));
-			Assert.Equal(3, TdmsFileOperations.GetChannelGroups(file, 3).Length);
+			using TdmsFileHandle reopened = TdmsFileOperations.OpenFile(path, TempFolder.ReadOnly());
+			ChannelGroup[] groups = TdmsFileOperations.GetChannelGroups(reopened);
+			Assert.Equal(2u, TdmsFileOperations.GetChannelGroupCount(reopened));
+			ChannelOperations.GetGroupProperties(groups[0], new[] { "name", "description" }, DateTimeKind.Utc, out object[] first);
+			ChannelOperations.GetGroupProperties(groups[1], new[] { "name", "description" }, DateTimeKind.Utc, out object[] second);
+			Assert.Equal(new object[] { "first", "1st", "second", "2nd" }, first.Concat(second));
+			Assert.Equal(3, TdmsFileOperations.GetChannelGroups(reopened, 3).Length);
 		}
 
 		[Fact]

@@ -76,12 +76,12 @@ namespace NationalInstruments.Tdms.Internal.Tests
 
 		private static ChannelGroup FirstGroup(TdmsFileHandle file) => TdmsFileOperations.GetChannelGroups(file)[0];
 
-		private static void RoundTrip(Func<TdmsFileHandle, Access> target)
+		private static void RoundTrip(Func<TdmsFileHandle, Access> target, string objectName)
 		{
 			using var folder = new TempFolder();
 			string path = folder.File("properties.tdms");
 			string[] names = Enumerable.Range(0, Values.Length).Select(i => "p" + i).ToArray();
-			using (TdmsFileHandle file = TdmsFileOperations.CreateFile(path, new TdmsFileOptions(), null, null, null, null))
+			using (TdmsFileHandle file = TdmsFileOperations.CreateFile(path, new TdmsFileOptions(), "file", null, null, null))
 			{
 				ChannelOperations.AddChannel(TdmsFileOperations.AddChannelGroup(file, "group", null), TdmsDataType.Int32, "channel", null, null);
 				Access writing = target(file);
@@ -98,16 +98,16 @@ namespace NationalInstruments.Tdms.Internal.Tests
 			using TdmsFileHandle reopened = TdmsFileOperations.OpenFile(path, TempFolder.ReadOnly());
 			Access reading = target(reopened);
 			Assert.Equal(Values, names.Select((name, i) => reading.Get(name, Values[i].GetType())));
-			Assert.Equal((uint)Values.Length + 1, reading.Count());
+			Assert.Equal((uint)Values.Length + 2, reading.Count());
 			Assert.Equal(TdmsPropertyDataType.String, reading.TypeOf("replaced"));
 			Assert.True(reading.Exists("p3"));
 			Assert.False(reading.Exists("missing"));
 
 			(string[] allNames, TdmsPropertyDataType[] allTypes) = reading.NamesAndTypes();
-			Assert.Equal(names.Prepend("replaced"), allNames);
-			Assert.Equal(StoredTypes.Prepend(TdmsPropertyDataType.String), allTypes);
+			Assert.Equal(names.Prepend("replaced").Prepend("name"), allNames);
+			Assert.Equal(StoredTypes.Prepend(TdmsPropertyDataType.String).Prepend(TdmsPropertyDataType.String), allTypes);
 			object[] expected = Values.Select(v => v is PrecisionDateTime p ? p.ToDateTime() : v).ToArray();
-			Assert.Equal(expected.Prepend("text now"), reading.AllValues());
+			Assert.Equal(expected.Prepend("text now").Prepend(objectName), reading.AllValues());
 			Assert.Equal(new[] { expected[5], null, expected[10] }, reading.Chosen(new[] { "p5", "missing", "p10" }));
 
 			Assert.Throws<ExternalException>(() => reading.Get("missing", typeof(int)));
@@ -118,19 +118,19 @@ namespace NationalInstruments.Tdms.Internal.Tests
 		[Fact]
 		public void FilePropertiesOfEveryTypeRoundTripAndReadInBulk()
 		{
-			RoundTrip(OfFile);
+			RoundTrip(OfFile, "file");
 		}
 
 		[Fact]
 		public void GroupPropertiesOfEveryTypeRoundTripAndReadInBulk()
 		{
-			RoundTrip(file => OfGroup(FirstGroup(file)));
+			RoundTrip(file => OfGroup(FirstGroup(file)), "group");
 		}
 
 		[Fact]
 		public void ChannelPropertiesOfEveryTypeRoundTripAndReadInBulk()
 		{
-			RoundTrip(file => OfChannel(ChannelOperations.GetChannels(FirstGroup(file))[0]));
+			RoundTrip(file => OfChannel(ChannelOperations.GetChannels(FirstGroup(file))[0]), "channel");
 		}
 	}
 }

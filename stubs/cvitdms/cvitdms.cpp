@@ -1004,6 +1004,7 @@ int addGroup(void* file, const char* name, const char* description, void** group
     size_t index = addObject(*f, KIND_GROUP, name, 0);
     Object& g = f->objects[index];
     g.isNew = true;
+    addTextProperty(g, "name", name);
     addTextProperty(g, "description", description);
     *group = newHandle(KIND_GROUP, handleId(file), index);
     return OK;
@@ -1026,6 +1027,7 @@ int addChannel(void* group, int dataType, const char* name, const char* descript
     Object& c = f->objects[index];
     c.isNew = true;
     c.dataType = dataType;
+    addTextProperty(c, "name", name);
     addTextProperty(c, "description", description);
     addTextProperty(c, "unit_string", unit);
     *channel = newHandle(KIND_CHANNEL, fileId, index);
