@@ -336,6 +336,7 @@ namespace NationalInstruments.Tdms.Internal
 		// Token: 0x060006E5 RID: 1765 RVA: 0x00209DC8 File Offset: 0x00207FC8
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, float value)
 		{
+			// The V setter takes a Float widened to a double, as a variadic argument is; the native side narrows it back.
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.Float, new double[]
 			{
 				value
