@@ -13,7 +13,7 @@ namespace NationalInstruments.Tdms.Internal
 		/// <summary>
 		/// Takes the lock object of the path. A null path has a lock of its own.
 		/// </summary>
-		internal static object b(string path)
+		internal static object Acquire(string path)
 		{
 			string key = path ?? string.Empty;
 			lock (locks)
@@ -31,7 +31,7 @@ namespace NationalInstruments.Tdms.Internal
 		/// <summary>
 		/// Gives back the lock object of the path; the last one given back is forgotten.
 		/// </summary>
-		internal static void a(string path)
+		internal static void Release(string path)
 		{
 			string key = path ?? string.Empty;
 			lock (locks)

@@ -48,8 +48,8 @@ namespace NationalInstruments.Tdms.Internal
         protected override bool ReleaseHandle()
         {
             int status = 0;
-            object obj;
-            Monitor.Enter(obj = FileLocks.b(GetFilePath()));
+            object fileLock;
+            Monitor.Enter(fileLock = FileLocks.Acquire(GetFilePath()));
             try
             {
                 var handleRef = new HandleRef(this, base.handle);
@@ -58,8 +58,8 @@ namespace NationalInstruments.Tdms.Internal
             }
             finally
             {
-                FileLocks.a(GetFilePath());
-                Monitor.Exit(obj);
+                FileLocks.Release(GetFilePath());
+                Monitor.Exit(fileLock);
             }
             return status >= 0;
         }

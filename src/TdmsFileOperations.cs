@@ -41,7 +41,7 @@ namespace NationalInstruments.Tdms.Internal
 			int status = TdmsNativeMethods.TDMS_CreateFileExUtf8(TdmsDataConverter.StringToNullTerminatedUtf8Bytes(path), options.FileFormat, options.ByteOrder, flags, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(name), TdmsDataConverter.StringToNullTerminatedUtf8Bytes(description), TdmsDataConverter.StringToNullTerminatedUtf8Bytes(title), TdmsDataConverter.StringToNullTerminatedUtf8Bytes(author), out result);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 
-			result.SetFilePath(Utf8Memory.a(path));
+			result.SetFilePath(Utf8Memory.RoundTrip(path));
 			return result;
 		}
 
@@ -84,7 +84,7 @@ namespace NationalInstruments.Tdms.Internal
 			int status = TdmsNativeMethods.TDMS_OpenFileExUtf8(TdmsDataConverter.StringToNullTerminatedUtf8Bytes(path), Convert.ToInt32(options.Access == TdmsFileAccess.Read), flags, out result);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 
-			result.SetFilePath(Utf8Memory.a(path));
+			result.SetFilePath(Utf8Memory.RoundTrip(path));
 			return result;
 		}
 

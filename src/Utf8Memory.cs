@@ -9,7 +9,7 @@ namespace NationalInstruments.Tdms.Internal
 		/// <summary>
 		/// The path as the native library receives it: the text after its round trip through UTF-8.
 		/// </summary>
-		internal static string a(string path)
+		internal static string RoundTrip(string path)
 		{
 			return path == null ? null : Encoding.UTF8.GetString(Encoding.UTF8.GetBytes(path));
 		}
