@@ -3,25 +3,18 @@ using NationalInstruments.Restricted;
 
 namespace NationalInstruments.Tdms.Internal
 {
-	// Token: 0x020000CF RID: 207
 	internal static class TdmsFileOperations
 	{
-		// Token: 0x04000484 RID: 1156
 		private const uint CreateFlagBufferingDisabled = 1u;
 
-		// Token: 0x04000485 RID: 1157
 		private const uint CreateFlagNoIndexFile = 2u;
 
-		// Token: 0x04000486 RID: 1158
 		private const uint CreateFlagAllowAnyFileExtension = 2147483648u;
 
-		// Token: 0x04000487 RID: 1159
 		private const uint OpenFlagBufferingDisabled = 1u;
 
-		// Token: 0x04000488 RID: 1160
 		private const uint OpenFlagNoIndexFile = 2u;
 
-		// Token: 0x060006D1 RID: 1745 RVA: 0x002096B4 File Offset: 0x002078B4
 		public static TdmsFileHandle CreateFile(string path, TdmsFileOptions options, string name, string description, string title, string author)
 		{
 			TdmsFileHandle result;
@@ -45,7 +38,6 @@ namespace NationalInstruments.Tdms.Internal
 			return result;
 		}
 
-		// Token: 0x060006D2 RID: 1746 RVA: 0x00209748 File Offset: 0x00207948
 		public static ChannelGroup AddChannelGroup(TdmsFileHandle file, string name, string description)
 		{
 			ChannelGroup result;
@@ -54,21 +46,18 @@ namespace NationalInstruments.Tdms.Internal
 			return result;
 		}
 
-		// Token: 0x060006D3 RID: 1747 RVA: 0x00209778 File Offset: 0x00207978
 		public static void SaveFile(TdmsFileHandle file)
 		{
 			int status = TdmsNativeMethods.TDMS_SaveFile(file);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006D4 RID: 1748 RVA: 0x00209798 File Offset: 0x00207998
 		public static void CloseFile(TdmsFileHandle file)
 		{
 			int status = TdmsNativeMethods.TDMS_CloseFile(file);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006D5 RID: 1749 RVA: 0x002097B8 File Offset: 0x002079B8
 		public static TdmsFileHandle OpenFile(string path, TdmsFileOptions options)
 		{
 			TdmsFileHandle result;
@@ -88,14 +77,12 @@ namespace NationalInstruments.Tdms.Internal
 			return result;
 		}
 
-		// Token: 0x060006D6 RID: 1750 RVA: 0x00209840 File Offset: 0x00207A40
 		public static void DefragmentFile(string path)
 		{
 			int status = TdmsNativeMethods.TDMS_DefragmentFileUtf8(TdmsDataConverter.StringToNullTerminatedUtf8Bytes(path));
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006D7 RID: 1751 RVA: 0x00209864 File Offset: 0x00207A64
 		public static TdmsFileFormat GetFileFormat(string path)
 		{
 			TdmsFileFormat result;
@@ -104,14 +91,12 @@ namespace NationalInstruments.Tdms.Internal
 			return result;
 		}
 
-		// Token: 0x060006D8 RID: 1752 RVA: 0x0020988C File Offset: 0x00207A8C
 		public static void ConvertFileFormat(string path, TdmsFileFormat format)
 		{
 			int status = TdmsNativeMethods.TDMS_ConvertFileFormatUtf8(TdmsDataConverter.StringToNullTerminatedUtf8Bytes(path), format);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006D9 RID: 1753 RVA: 0x002098B0 File Offset: 0x00207AB0
 		public static uint GetChannelGroupCount(TdmsFileHandle file)
 		{
 			uint result;
@@ -120,7 +105,6 @@ namespace NationalInstruments.Tdms.Internal
 			return result;
 		}
 
-		// Token: 0x060006DA RID: 1754 RVA: 0x002098D4 File Offset: 0x00207AD4
 		public static ChannelGroup[] GetChannelGroups(TdmsFileHandle file)
 		{
 			uint count = TdmsFileOperations.GetChannelGroupCount(file);
@@ -131,7 +115,6 @@ namespace NationalInstruments.Tdms.Internal
 			return TdmsFileOperations.GetChannelGroups(file, count);
 		}
 
-		// Token: 0x060006DB RID: 1755 RVA: 0x002098FC File Offset: 0x00207AFC
 		public static ChannelGroup[] GetChannelGroups(TdmsFileHandle file, uint count)
 		{
 			IntPtr[] groupPointers = new IntPtr[count];
@@ -145,7 +128,6 @@ namespace NationalInstruments.Tdms.Internal
 			return groups;
 		}
 
-		// Token: 0x060006DC RID: 1756 RVA: 0x00209958 File Offset: 0x00207B58
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, Type dataType, object value)
 		{
 			if (dataType == typeof(sbyte))
@@ -253,7 +235,6 @@ namespace NationalInstruments.Tdms.Internal
 			}
 		}
 
-		// Token: 0x060006DD RID: 1757 RVA: 0x00209C68 File Offset: 0x00207E68
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, sbyte value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.Int8, new sbyte[]
@@ -263,7 +244,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006DE RID: 1758 RVA: 0x00209C94 File Offset: 0x00207E94
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, byte value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.UInt8, new byte[]
@@ -273,7 +253,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006DF RID: 1759 RVA: 0x00209CC0 File Offset: 0x00207EC0
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, short value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.Int16, new short[]
@@ -283,7 +262,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E0 RID: 1760 RVA: 0x00209CEC File Offset: 0x00207EEC
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, ushort value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.UInt16, new ushort[]
@@ -293,7 +271,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E1 RID: 1761 RVA: 0x00209D18 File Offset: 0x00207F18
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, int value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.Int32, new int[]
@@ -303,7 +280,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E2 RID: 1762 RVA: 0x00209D44 File Offset: 0x00207F44
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, uint value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.UInt32, new uint[]
@@ -313,7 +289,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E3 RID: 1763 RVA: 0x00209D70 File Offset: 0x00207F70
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, long value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.Int64, new long[]
@@ -323,7 +298,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E4 RID: 1764 RVA: 0x00209D9C File Offset: 0x00207F9C
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, ulong value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.UInt64, new ulong[]
@@ -333,7 +307,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E5 RID: 1765 RVA: 0x00209DC8 File Offset: 0x00207FC8
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, float value)
 		{
 			// The V setter takes a Float widened to a double, as a variadic argument is; the native side narrows it back.
@@ -344,7 +317,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E6 RID: 1766 RVA: 0x00209DF4 File Offset: 0x00207FF4
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, double value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.Double, new double[]
@@ -354,14 +326,12 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E7 RID: 1767 RVA: 0x00209E20 File Offset: 0x00208020
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, string value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.String, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(value));
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E8 RID: 1768 RVA: 0x00209E48 File Offset: 0x00208048
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, bool value)
 		{
 			byte byteValue = Convert.ToByte(value);
@@ -372,7 +342,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006E9 RID: 1769 RVA: 0x00209E78 File Offset: 0x00208078
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, DateTime value)
 		{
 			TdmsTimestamp timestamp = TdmsDataConverter.DateTimeToTdmsDateTime(value);
@@ -383,7 +352,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006EA RID: 1770 RVA: 0x00209EA8 File Offset: 0x002080A8
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, PrecisionDateTime value)
 		{
 			TdmsTimestamp timestamp = TdmsDataConverter.PrecisionDateTimeToTdmsDateTime(value);
@@ -394,7 +362,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006EB RID: 1771 RVA: 0x00209ED8 File Offset: 0x002080D8
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, ComplexSingle value)
 		{
 			int status = TdmsNativeMethods.TDMS_SetFilePropertyUtf8V(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.ComplexSingle, new ComplexSingle[]
@@ -404,7 +371,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006EC RID: 1772 RVA: 0x00209F04 File Offset: 0x00208104
 		public static void SetFileProperty(TdmsFileHandle file, string propertyName, ComplexDouble value)
 		{
 			int status = TdmsNativeMethods.SetFileProperty(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), TdmsPropertyDataType.ComplexDouble, new ComplexDouble[]
@@ -414,7 +380,6 @@ namespace NationalInstruments.Tdms.Internal
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006ED RID: 1773 RVA: 0x00209F34 File Offset: 0x00208134
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, Type dataType, DateTimeKind kind, out object value)
 		{
 			value = null;
@@ -533,77 +498,66 @@ namespace NationalInstruments.Tdms.Internal
 			throw ExceptionBuilder.UnknownDataType();
 		}
 
-		// Token: 0x060006EE RID: 1774 RVA: 0x0020A160 File Offset: 0x00208360
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out sbyte value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)1ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006EF RID: 1775 RVA: 0x0020A188 File Offset: 0x00208388
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out byte value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)1ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F0 RID: 1776 RVA: 0x0020A1B0 File Offset: 0x002083B0
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out short value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)2ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F1 RID: 1777 RVA: 0x0020A1D8 File Offset: 0x002083D8
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out ushort value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)2ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F2 RID: 1778 RVA: 0x0020A200 File Offset: 0x00208400
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out int value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)4ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F3 RID: 1779 RVA: 0x0020A228 File Offset: 0x00208428
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out uint value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)4ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F4 RID: 1780 RVA: 0x0020A250 File Offset: 0x00208450
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out long value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)8ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F5 RID: 1781 RVA: 0x0020A278 File Offset: 0x00208478
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out ulong value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)8ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F6 RID: 1782 RVA: 0x0020A2A0 File Offset: 0x002084A0
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out float value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)4ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F7 RID: 1783 RVA: 0x0020A2B8 File Offset: 0x002084B8
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out double value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)8ul);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006F8 RID: 1784 RVA: 0x0020A2E8 File Offset: 0x002084E8
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out string value)
 		{
 			uint length = 0u;
@@ -614,7 +568,6 @@ namespace NationalInstruments.Tdms.Internal
 			value = TdmsDataConverter.Utf8BytesToString(buffer);
 		}
 
-		// Token: 0x060006F9 RID: 1785 RVA: 0x0020A340 File Offset: 0x00208540
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out bool value)
 		{
 			byte byteValue;
@@ -623,7 +576,6 @@ namespace NationalInstruments.Tdms.Internal
 			value = Convert.ToBoolean(byteValue);
 		}
 
-		// Token: 0x060006FA RID: 1786 RVA: 0x0020A370 File Offset: 0x00208570
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, DateTimeKind kind, out DateTime value)
 		{
 			TdmsTimestamp timestamp;
@@ -632,7 +584,6 @@ namespace NationalInstruments.Tdms.Internal
 			value = TdmsDataConverter.TdmsDateTimeToDateTime(timestamp, kind);
 		}
 
-		// Token: 0x060006FB RID: 1787 RVA: 0x0020A3A0 File Offset: 0x002085A0
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, DateTimeKind kind, out PrecisionDateTime value)
 		{
 			TdmsTimestamp timestamp;
@@ -641,21 +592,18 @@ namespace NationalInstruments.Tdms.Internal
 			value = TdmsDataConverter.TdmsDateTimeToPrecisionDateTime(timestamp, kind);
 		}
 
-		// Token: 0x060006FC RID: 1788 RVA: 0x0020A3D0 File Offset: 0x002085D0
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out ComplexSingle value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.ComplexSingleSize);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006FD RID: 1789 RVA: 0x0020A400 File Offset: 0x00208600
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out ComplexDouble value)
 		{
 			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.ComplexDoubleSize);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
-		// Token: 0x060006FE RID: 1790 RVA: 0x0020A430 File Offset: 0x00208630
 		public static bool FilePropertyExists(TdmsFileHandle file, string propertyName)
 		{
 			int exists = 0;
@@ -664,7 +612,6 @@ namespace NationalInstruments.Tdms.Internal
 			return Convert.ToBoolean(exists);
 		}
 
-		// Token: 0x060006FF RID: 1791 RVA: 0x0020A460 File Offset: 0x00208660
 		public static uint GetFilePropertyCount(TdmsFileHandle file)
 		{
 			uint result = 0u;
@@ -673,7 +620,6 @@ namespace NationalInstruments.Tdms.Internal
 			return result;
 		}
 
-		// Token: 0x06000700 RID: 1792 RVA: 0x0020A484 File Offset: 0x00208684
 		public static TdmsPropertyDataType GetFilePropertyType(TdmsFileHandle file, string propertyName)
 		{
 			TdmsPropertyDataType result;
@@ -682,7 +628,6 @@ namespace NationalInstruments.Tdms.Internal
 			return result;
 		}
 
-		// Token: 0x06000701 RID: 1793 RVA: 0x0020A4AC File Offset: 0x002086AC
 		public static void GetAllFileProperties(TdmsFileHandle file, out string[] names, out TdmsPropertyDataType[] dataTypes)
 		{
 			uint count = TdmsFileOperations.GetFilePropertyCount(file);
@@ -702,7 +647,6 @@ namespace NationalInstruments.Tdms.Internal
 			}
 		}
 
-		// Token: 0x06000702 RID: 1794 RVA: 0x0020A52C File Offset: 0x0020872C
 		public static void GetAllFileProperties(TdmsFileHandle file, DateTimeKind kind, out object[] values)
 		{
 			uint count = TdmsFileOperations.GetFilePropertyCount(file);
@@ -722,7 +666,6 @@ namespace NationalInstruments.Tdms.Internal
 			}
 		}
 
-		// Token: 0x06000703 RID: 1795 RVA: 0x0020A598 File Offset: 0x00208798
 		public static void GetFileProperties(TdmsFileHandle file, string[] names, DateTimeKind kind, out object[] values)
 		{
 			uint count = (uint)names.Length;
@@ -750,7 +693,6 @@ namespace NationalInstruments.Tdms.Internal
 			}
 		}
 
-		// Token: 0x06000704 RID: 1796 RVA: 0x0020A62C File Offset: 0x0020882C
 		public static bool IsFileFragmented(string path, ulong maximumSegmentCount, double fragmentationThreshold, int options)
 		{
 			int fragmented;
@@ -759,7 +701,6 @@ namespace NationalInstruments.Tdms.Internal
 			return fragmented != 0;
 		}
 
-		// Token: 0x06000705 RID: 1797 RVA: 0x0020A65C File Offset: 0x0020885C
 		public static void FlushFile(TdmsFileHandle file)
 		{
 			int status = TdmsNativeMethods.TDMS_FlushFile(file);
