@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using NationalInstruments.Tdms.Internal;
 
 namespace NationalInstruments.Tdms.Internal
 {
@@ -829,14 +828,14 @@ namespace NationalInstruments.Tdms.Internal
         {
             // Size is taken from NativeSizes rather than sizeof, since ComplexSingle is not a
             // primitive type.
-            int error = TdmsNativeMethods.TDMS_GetChannelPropertyUtf8(channelHandle, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.ComplexSingleSize);
+            int error = TdmsNativeMethods.TDMS_GetChannelPropertyUtf8(channelHandle, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)NativeSizes.ComplexSingleSize);
             ExceptionBuilder.CheckErrorAndThrow(error);
         }
 
         public static void GetChannelPropertyComplexDouble(ChannelHandle channelHandle, string propertyName, out ComplexDouble value)
         {
             // Size comes from NativeSizes for the same reason as the ComplexSingle reader.
-            int error = TdmsNativeMethods.TDMS_GetChannelPropertyUtf8(channelHandle, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.ComplexDoubleSize);
+            int error = TdmsNativeMethods.TDMS_GetChannelPropertyUtf8(channelHandle, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)NativeSizes.ComplexDoubleSize);
             ExceptionBuilder.CheckErrorAndThrow(error);
         }
 

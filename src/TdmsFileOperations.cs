@@ -21,15 +21,15 @@ namespace NationalInstruments.Tdms.Internal
 			uint flags = 0u;
 			if (options.BufferingDisabled)
 			{
-				flags |= 1u;
+				flags |= CreateFlagBufferingDisabled;
 			}
 			if (!options.CreateIndexFile)
 			{
-				flags |= 2u;
+				flags |= CreateFlagNoIndexFile;
 			}
 			if (options.AllowAnyFileExtension)
 			{
-				flags |= 2147483648u;
+				flags |= CreateFlagAllowAnyFileExtension;
 			}
 			int status = TdmsNativeMethods.TDMS_CreateFileExUtf8(TdmsDataConverter.StringToNullTerminatedUtf8Bytes(path), options.FileFormat, options.ByteOrder, flags, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(name), TdmsDataConverter.StringToNullTerminatedUtf8Bytes(description), TdmsDataConverter.StringToNullTerminatedUtf8Bytes(title), TdmsDataConverter.StringToNullTerminatedUtf8Bytes(author), out result);
 			ExceptionBuilder.CheckErrorAndThrow(status);
@@ -64,11 +64,11 @@ namespace NationalInstruments.Tdms.Internal
 			uint flags = 0u;
 			if (options.BufferingDisabled)
 			{
-				flags |= 1u;
+				flags |= OpenFlagBufferingDisabled;
 			}
 			if (!options.CreateIndexFile)
 			{
-				flags |= 2u;
+				flags |= OpenFlagNoIndexFile;
 			}
 			int status = TdmsNativeMethods.TDMS_OpenFileExUtf8(TdmsDataConverter.StringToNullTerminatedUtf8Bytes(path), Convert.ToInt32(options.Access == TdmsFileAccess.Read), flags, out result);
 			ExceptionBuilder.CheckErrorAndThrow(status);
@@ -121,7 +121,7 @@ namespace NationalInstruments.Tdms.Internal
 			int status = TdmsNativeMethods.TDMS_GetChannelGroups(file, groupPointers, (UIntPtr)count);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 			ChannelGroup[] groups = new ChannelGroup[count];
-			for (int i = 0; (long)i < (long)((ulong)count); i++)
+			for (int i = 0; i < count; i++)
 			{
 				groups[i] = new ChannelGroup(groupPointers[i], file);
 			}
@@ -594,13 +594,13 @@ namespace NationalInstruments.Tdms.Internal
 
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out ComplexSingle value)
 		{
-			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.ComplexSingleSize);
+			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)NativeSizes.ComplexSingleSize);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
 		public static void GetFileProperty(TdmsFileHandle file, string propertyName, out ComplexDouble value)
 		{
-			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)(ulong)NativeSizes.ComplexDoubleSize);
+			int status = TdmsNativeMethods.TDMS_GetFilePropertyUtf8(file, TdmsDataConverter.StringToNullTerminatedUtf8Bytes(propertyName), out value, (UIntPtr)NativeSizes.ComplexDoubleSize);
 			ExceptionBuilder.CheckErrorAndThrow(status);
 		}
 
